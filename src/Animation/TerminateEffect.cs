@@ -1,0 +1,4 @@
+namespace CrashCourse.Shared.Animation
+{
+    internal delegate void TerminateEffect();
+}

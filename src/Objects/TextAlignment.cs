@@ -1,0 +1,7 @@
+namespace CrashCourse.Shared.Objects
+{
+    internal enum TextAlignment
+    {
+        Centered, Left, Right
+    }
+}
