@@ -98,6 +98,7 @@ namespace CrashCourse.Shared.StateMachine {
             }
             // The goal is created only when this debounce fires, so Goal stays null until then.
             SpawnGoalDebounce.Start();
+            BackgroundMusic = Sound.GetSoundEffectInstance("BGM-Future-Bass", true);
             
             base.Initialize();
         }
@@ -117,6 +118,7 @@ namespace CrashCourse.Shared.StateMachine {
             InputManager.Reset();
             UiElementManager.Reset();
             ObjectAnimationManager.Reset();
+            BackgroundMusic.Stop();
             base.Terminate();
         }
         

@@ -4,7 +4,6 @@
  * elements 2000 pixels above the screen instead of hiding them.
  */
 using CrashCourse.Shared.ContentManagement;
-using CrashCourse.Shared.Controls;
 using CrashCourse.Shared.Objects;
 using CrashCourse.Shared.PlayerManagement;
 using CrashCourse.Shared.StateMachine;

@@ -39,7 +39,7 @@ namespace CrashCourse.Shared.StateMachine.States
             chooseTrackUI = new UiCollection(Vector2.Zero, UiElementManager);
             chooseTrackUI.RegisterUiElement("TrackIndex", new UiTextObject("x/y", Font.GetFont("Overbyte"), new Vector2(Game1.Deathzone.Width / 2, Game1.Deathzone.Height - 100), chooseTrackUI, UiElementManager, TextAlignment.Centered));
             chooseTrackUI.RegisterUiElement("Rounds", new UiTextObject("x Points", Font.GetFont("Overbyte"), new Vector2(Game1.Deathzone.Width / 2, 100), chooseTrackUI, UiElementManager, TextAlignment.Centered));
-            chooseTrackUI.RegisterUiElement("Hints", new UiTextObject("B - Return\nA - Continue", Font.GetFont("Courier"), new Vector2(50, 50), chooseTrackUI, UiElementManager));
+            chooseTrackUI.RegisterUiElement("Hints", new UiTextObject("B - Return\nA - Continue", Font.GetFont("Courier"), new Vector2(50, 50), chooseTrackUI, UiElementManager, TextAlignment.Left));
             chooseTrackUI.RegisterUiElement("RightArrow", new UiElement(new Vector2(Game1.Deathzone.Right - 100, Game1.Deathzone.Height / 2), Image.GetTexture("ui-arrow"), 84, 150, chooseTrackUI, UiElementManager));
             chooseTrackUI.RegisterUiElement("LeftArrow", new UiElement(new Vector2(100, Game1.Deathzone.Height / 2), Image.GetTexture("ui-arrow"), 84, 150, chooseTrackUI, UiElementManager) { SpriteRotation = MathHelper.Pi});
         }

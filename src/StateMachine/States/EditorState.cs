@@ -29,12 +29,13 @@ namespace CrashCourse.Shared.StateMachine.States
         public EditorState(StateManager stateManager) : base(stateManager)
         {
             UiElementManager = new GameObjectManager(stateManager.GameInstance);
-            proceedHints = new UiCollection(Vector2.Zero, UiElementManager);
-            proceedHints.RegisterUiElement("Hints", new UiTextObject("Start - " + Text.GetString("proceed-back") + "\nA - " + Text.GetString("editor-add") + "\nB - " + Text.GetString("editor-remove") + "\nY - " + Text.GetString("editor-close"), Font.GetFont("Courier"), new Vector2(50, 50), proceedHints, UiElementManager, TextAlignment.Left));
         }
 
         public override void Initialize()
         {
+            // Registered on every visit, since Terminate resets UiElementManager.
+            proceedHints = new UiCollection(Vector2.Zero, UiElementManager);
+            proceedHints.RegisterUiElement("Hints", new UiTextObject("Start - " + Text.GetString("proceed-back") + "\nA - " + Text.GetString("editor-add") + "\nB - " + Text.GetString("editor-remove") + "\nY - " + Text.GetString("editor-close"), Font.GetFont("Courier"), new Vector2(50, 50), proceedHints, UiElementManager, TextAlignment.Left));
             Track = new Track(center, UiElementManager, true);
 
             MenuUi = new MenuUi(Vector2.Zero, UiElementManager);
