@@ -59,10 +59,15 @@ namespace GamePadStandIn
                     pads[i] = Function<JoystickOpen>("SDL_JoystickOpen")(deviceIndex);
                 }
             }
+            for (int pad = 1; pad <= pads.Length; pad++)
+            {
+                Set(pad, "lefttrigger", 0);
+                Set(pad, "righttrigger", 0);
+            }
         }
 
         /// <summary>
-        /// Sets one control: a button to 1 or 0, an axis from -1 to 1.
+        /// Sets one control: a button to 1 or 0, a stick axis from -1 to 1, a trigger from 0 to 1.
         /// </summary>
         public static void Set(int pad, string control, float value)
         {
@@ -77,7 +82,9 @@ namespace GamePadStandIn
                 }
                 else if (axis >= 0)
                 {
-                    Function<SetVirtualAxis>("SDL_JoystickSetVirtualAxis")(joystick, axis, (short)Math.Round(Math.Clamp(value, -1, 1) * short.MaxValue));
+                    // SDL reads a trigger's whole raw range, from -32768 released to 32767 full.
+                    double raw = control.EndsWith("trigger") ? Math.Clamp(value, 0, 1) * 65535 - 32768 : Math.Clamp(value, -1, 1) * short.MaxValue;
+                    Function<SetVirtualAxis>("SDL_JoystickSetVirtualAxis")(joystick, axis, (short)Math.Round(raw));
                 }
                 else
                 {
