@@ -2,6 +2,7 @@
  * One test for each job in JOBS.md, driven through the game's own screens by the virtual pads and
  * keys.
  */
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CrashCourse.Shared;
@@ -234,6 +235,8 @@ public class JobTests : GameTest
         Assert.Single(Race.PlayerManager.GetRegister());
 
         Press("start");
+        // Only this pause's two buttons are drawn, so only the active one is highlighted.
+        Assert.Equal(2, ((List<GameObject>)Field(Get<PauseState>().UiElementManager, "register")).Count);
         Press("start");
         Assert.IsType<GameplayState>(Active);
 

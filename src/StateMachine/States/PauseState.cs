@@ -23,6 +23,8 @@ namespace CrashCourse.Shared.StateMachine.States
         public override void Initialize()
         {
             base.Initialize();
+            // Drops the buttons of the last pause, which still tinted their old highlight.
+            UiElementManager.Reset();
             tutorialSprite = Image.GetTexture("Tutorial");
             MenuUi = new MenuUi(Game1.Deathzone.Center.ToVector2(), UiElementManager);
             MenuUi.ActiveButton = MenuUi.RegisterButton(
