@@ -1,7 +1,8 @@
 /*
  * A shock pulse costing 1.5 energy. It spawns a 300×300 circle at the vehicle that grows over 0.2
  * seconds. After a 0.1-second Debounce, it sets the velocity of every other unprotected player
- * within maxDistance to zero. The circle then fades out and is deleted.
+ * within maxDistance to zero. The circle then fades out and is deleted. At the same moment a second
+ * circle grows over 0.1 seconds, fades out over 0.05 seconds and is deleted.
  */
 using CrashCourse.Shared.Animation;
 using CrashCourse.Shared.ContentManagement;
@@ -67,6 +68,8 @@ namespace CrashCourse.Shared.Gadgets
 
                 debounce3.Start();
             });
+
+            debounce2.Start();
         }
     }
 }

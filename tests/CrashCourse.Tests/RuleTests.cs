@@ -204,10 +204,15 @@ public class EnergyRuleTests : GameTest
     {
         StartRace(2);
         Two.Vehicle.Position = One.Vehicle.Position + new Vector2(100, 0);
+        List<GameObject> objects = (List<GameObject>)Field(Race.GameObjectManager, "register");
+        int Circles() => objects.Count(item => item.Sprite == Image.GetTexture("gadget-circle"));
         Press("x");
         Wait(0.1);
         Assert.True(Two.Vehicle.Velocity.Length() < 20);
         Assert.Equal(8.5, One.EnergySystem.Battery, 6);
+        Assert.Equal(2, Circles());
+        Wait(0.2);
+        Assert.Equal(0, Circles());
 
         Wait(3);
         Press(2, "y");
