@@ -186,8 +186,27 @@ public class JobTests : GameTest
         Assert.Empty(Directory.GetFiles(Game1.GamePath));
         Assert.Equal("3/3", UiText(choice, "chooseTrackUI", "TrackIndex"));
 
+        // Beside a file that is no track, deleting two saved tracks in one visit deletes their own two files.
+        File.WriteAllText(Path.Combine(Game1.GamePath, "bad.txt"), "Wobble\n");
+        for (int i = 0; i < 3; i++)
+        {
+            File.WriteAllLines(Path.Combine(Game1.GamePath, i + ".txt"), TrackManager.StandardTracks[i].Select(tile => tile.ToString()));
+        }
+        Press("b");
+        Press("a");
+        Assert.Equal("1/6", UiText(choice, "chooseTrackUI", "TrackIndex"));
+        Press("dpleft");
+        Press("dpleft");
+        Press("dpleft");
+        Press("y");
         Press("dpright");
-        Press("dpright");
+        Press("y");
+        Assert.Equal("3/4", UiText(choice, "chooseTrackUI", "TrackIndex"));
+        string[] left = Directory.GetFiles(Game1.GamePath);
+        Assert.Equal(2, left.Length);
+        Assert.Contains(Path.Combine(Game1.GamePath, "bad.txt"), left);
+
+        Press("dpleft");
         Press("dpup");
         Assert.Equal("20 Points", UiText(choice, "chooseTrackUI", "Rounds"));
         for (int i = 0; i < 4; i++)

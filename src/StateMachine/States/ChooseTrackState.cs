@@ -24,7 +24,7 @@ namespace CrashCourse.Shared.StateMachine.States
 
         //Track 
         private List<Track> tracks = new List<Track>();
-        private string[] filePaths;
+        private List<string> filePaths;
         private int currentTrackIndex;
         private int currentRounds = 15;
         private int standardTracks = 3;
@@ -46,7 +46,7 @@ namespace CrashCourse.Shared.StateMachine.States
 
         public override void Initialize()
         {
-            filePaths = Directory.GetFiles(Game1.GamePath);
+            filePaths = new List<string>();
             currentTrackIndex = 0;
             currentRounds = 15;
 
@@ -59,13 +59,14 @@ namespace CrashCourse.Shared.StateMachine.States
                 }
             }
 
-            //initialize tracks from their File
-            for (int i = 0; i < filePaths.Length; i++)
+            //initialize tracks from their File; filePaths keeps the file of each loaded track, in the order of tracks
+            foreach (string filePath in Directory.GetFiles(Game1.GamePath))
             {
-                Track track = TrackManager.CreateTrackFromFile(filePaths[i], GameObjectManager, true);
+                Track track = TrackManager.CreateTrackFromFile(filePath, GameObjectManager, true);
                 if (track != null)
                 {
                     tracks.Add(track);
+                    filePaths.Add(filePath);
                     track.Position = Game1.Deathzone.Center.ToVector2();
                 }
             }
@@ -140,6 +141,7 @@ namespace CrashCourse.Shared.StateMachine.States
                     try
                     {
                         File.Delete(filePaths[currentTrackIndex - standardTracks]);
+                        filePaths.RemoveAt(currentTrackIndex - standardTracks);
                         tracks.RemoveAt(currentTrackIndex);
                         currentTrackIndex = Utility.Utility.WrapInteger(currentTrackIndex - 1, 0, tracks.Count - 1);
                     }
