@@ -394,6 +394,8 @@ public class TimerRuleTests : GameTest
         ObjectAnimation grow = animations.PlayAnimation(typeof(ExpandWidth), target, 0.2);
         grow.TerminateEffect = () => ended++;
         ObjectAnimation loop = animations.PlayAnimation(typeof(FadeIn), new GameObject(Vector2.Zero, 1, 1, null, objects), 0.2, true);
+        GameObject leaving = new GameObject(new Vector2(50, 200), 100, 40, null, objects);
+        animations.PlayAnimation(typeof(LeaveScreenDown), leaving, 0.2);
 
         animations.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.1)));
         Assert.Equal(50, target.TransformWidth);
@@ -403,6 +405,7 @@ public class TimerRuleTests : GameTest
         Assert.Equal(0.2, grow.CurrentTime);
         Assert.Equal(1, ended);
         Assert.Equal(0, loop.CurrentTime);
+        Assert.True(leaving.Transform.Top >= Game1.Deathzone.Bottom, $"still on screen at {leaving.Transform.Top}");
 
         animations.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.1)));
         Assert.Equal(1, ended);
