@@ -21,7 +21,7 @@ namespace CrashCourse.Shared.Objects
 		/// Only the size is refreshed here. The alignment offset is computed when Alignment is set,
 		/// so set Alignment again if the offset must follow the new size.
 		/// </summary>
-		public string Text { get { return _text; } set { _text = value; TransformWidth = (int)Font.MeasureString(_text).X; TransformHeight = (int)Font.MeasureString(_text).Y; } }
+		public string Text { get { return _text; } set { _text = value; TransformWidth = (int)Font.MeasureString(_text).X; TransformHeight = (int)Font.MeasureString(_text).Y; LineWidth = _lineWidth; } }
 		public SpriteFont Font { get { return _font; } set { _font = value; TransformWidth = (int)Font.MeasureString(_text).X; TransformHeight = (int)Font.MeasureString(_text).Y; LineWidth = _lineWidth; } }
 		public TextAlignment Alignment
 		{

@@ -73,6 +73,9 @@ namespace CrashCourse.Shared.TrackManagement {
             
             Tile toBeRemoved = End;
             End = End.PreviousTile;
+            // The new End leads nowhere, and the start no longer has a previous tile.
+            End.NextTile = null;
+            Start.PreviousTile = null;
             MiddlePosition = CalculateOldMiddlePosition(MiddlePosition, Length, toBeRemoved.Position);
             Length--;
             

@@ -161,7 +161,7 @@ namespace CrashCourse.Shared.TrackManagement {
                 while (!readStream.EndOfStream) {
                     string data = readStream.ReadLine();
                     TrackTile newTrackTile;
-                    bool success = Enum.TryParse(data, true, out newTrackTile);
+                    bool success = Enum.TryParse(data, true, out newTrackTile) && Enum.IsDefined(newTrackTile);
                     if (success) {
                         newTrack.AddTile(newTrackTile);
                     } else {
