@@ -92,7 +92,7 @@ namespace CrashCourse.Shared.StateMachine.States
             //Update UiText
             ((UiTextObject)chooseTrackUI.GetUiElement("TrackIndex")).Text = string.Format("{0}/{1}", currentTrackIndex + 1, tracks.Count);
             ((UiTextObject)chooseTrackUI.GetUiElement("Rounds")).Text = string.Format("{0} {1}", currentRounds, Text.GetString("choose-points"));
-            if(currentTrackIndex >= 3)
+            if(currentTrackIndex >= standardTracks)
             {
                 ((UiTextObject)chooseTrackUI.GetUiElement("Hints")).Text = "B - " + Text.GetString("proceed-back") + "\nA - " + Text.GetString("proceed-forward") + "\nY - " + Text.GetString("choose-delete");
             } else
