@@ -63,10 +63,10 @@ namespace CrashCourse.Shared.Animation
             object[] args = new object[4]{ animatedObject, this, duration, isLooped };
             // The type needs a constructor taking (GameObject, ObjectAnimationManager, double,
             // bool), as ExpandHeight, ShrinkHeight and ExpandWidth have, or Activator throws.
-            ObjectAnimation localObjectAnimation = (ObjectAnimation)Activator.CreateInstance(animation, args);
-            localObjectAnimation.Initialize();
+            ObjectAnimation objectAnimation = (ObjectAnimation)Activator.CreateInstance(animation, args);
+            objectAnimation.Initialize();
 
-            return localObjectAnimation;
+            return objectAnimation;
         }
     }
 }

@@ -89,10 +89,10 @@ namespace CrashCourse.Shared.Gadgets
 
             // Clamps the drain so CurrentEnergy never drops below zero. With 0.4 left and 1
             // offered, only 0.4 is removed and passed on to the condensator.
-            double applyCooldown = energyAmount > CurrentEnergy ? CurrentEnergy : energyAmount;
-            CurrentEnergy -= applyCooldown;
+            double drainedEnergy = energyAmount > CurrentEnergy ? CurrentEnergy : energyAmount;
+            CurrentEnergy -= drainedEnergy;
 
-            EnergySystem.PutEnergyIntoCondensator(applyCooldown);
+            EnergySystem.PutEnergyIntoCondensator(drainedEnergy);
         }
     }
 }

@@ -46,10 +46,10 @@ namespace CrashCourse.Shared.Gadgets
                     }
                 }
 
-                Animation.ObjectAnimation growAnimation = Player.ObjectAnimationManager.PlayAnimation(typeof(Animation.FadeOut), animationCircle1, 0.1);
+                Animation.ObjectAnimation fadeAnimation = Player.ObjectAnimationManager.PlayAnimation(typeof(Animation.FadeOut), animationCircle1, 0.1);
                 // The circle is deleted only when the fade finishes, so it stays visible until it
                 // has fully faded.
-                growAnimation.TerminateEffect = () => animationCircle1.Delete();
+                fadeAnimation.TerminateEffect = () => animationCircle1.Delete();
             });
 
             debounce1.Start();
@@ -62,8 +62,8 @@ namespace CrashCourse.Shared.Gadgets
 
                 Debounce debounce3 = new Debounce(0.05, () =>
                 {
-                    Animation.ObjectAnimation growAnimation = Player.ObjectAnimationManager.PlayAnimation(typeof(Animation.FadeOut), animationCircle2, 0.05);
-                    growAnimation.TerminateEffect = () => animationCircle2.Delete();
+                    Animation.ObjectAnimation fadeAnimation = Player.ObjectAnimationManager.PlayAnimation(typeof(Animation.FadeOut), animationCircle2, 0.05);
+                    fadeAnimation.TerminateEffect = () => animationCircle2.Delete();
                 });
 
                 debounce3.Start();

@@ -62,10 +62,10 @@ namespace CrashCourse.Shared.Gadgets
                     }
                 }
 
-                Animation.ObjectAnimation sampleAnimation = Player.ObjectAnimationManager.PlayAnimation(typeof(Animation.ShrinkHeight), laser, 0.75);
+                Animation.ObjectAnimation shrinkAnimation = Player.ObjectAnimationManager.PlayAnimation(typeof(Animation.ShrinkHeight), laser, 0.75);
                 // The beam is deleted only after the shrink finishes, so it stays on screen until
                 // it has fully collapsed.
-                sampleAnimation.TerminateEffect = () => laser.Delete();
+                shrinkAnimation.TerminateEffect = () => laser.Delete();
             };
         }
 

@@ -151,13 +151,13 @@ namespace CrashCourse.Shared.Objects
 			return GetDistancePointToStraight(straightNormal, pointToStraight);
 		}
 		/// <summary>
-		/// The out value angle is a signed cross product, not an angle in radians. Only its sign,
-		/// which tells the side of the line the point is on, carries meaning.
+		/// The out value side is a signed cross product. Only its sign, which tells the side of the
+		/// line the point is on, carries meaning.
 		/// </summary>
-		public static float GetDistancePointToStraight(Vector2 straightNormal, Vector2 pointOnStraight, Vector2 point, out float angle)
+		public static float GetDistancePointToStraight(Vector2 straightNormal, Vector2 pointOnStraight, Vector2 point, out float side)
 		{
 			Vector2 pointToStraight = pointOnStraight - point;
-			angle = CrossProduct2D(new Vector2(-straightNormal.Y, straightNormal.X), pointToStraight);
+			side = CrossProduct2D(new Vector2(-straightNormal.Y, straightNormal.X), pointToStraight);
 			return GetDistancePointToStraight(straightNormal, pointToStraight);
 		}
 		/// <summary>

@@ -53,22 +53,22 @@ namespace CrashCourse.Shared.UserInterface
         {
             // If ActiveButton is null or unregistered, IndexOf returns -1, so stepping down
             // selects the first button.
-            int actionButtonIndex = buttons.IndexOf(ActiveButton) + 1;
-            if (actionButtonIndex >= buttons.Count)
-                actionButtonIndex = 0;
+            int activeButtonIndex = buttons.IndexOf(ActiveButton) + 1;
+            if (activeButtonIndex >= buttons.Count)
+                activeButtonIndex = 0;
 
-            ActiveButton = buttons[actionButtonIndex];
+            ActiveButton = buttons[activeButtonIndex];
         }
 
         public void SwitchActiveButtonUp()
         {
             // If ActiveButton is null or unregistered, this gives -2, which wraps to the last
             // button.
-            int actionButtonIndex = buttons.IndexOf(ActiveButton) - 1;
-            if (actionButtonIndex < 0)
-                actionButtonIndex = buttons.Count - 1;
+            int activeButtonIndex = buttons.IndexOf(ActiveButton) - 1;
+            if (activeButtonIndex < 0)
+                activeButtonIndex = buttons.Count - 1;
 
-            ActiveButton = buttons[actionButtonIndex];
+            ActiveButton = buttons[activeButtonIndex];
         }
     }
 }
