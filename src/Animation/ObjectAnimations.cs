@@ -58,7 +58,7 @@ namespace CrashCourse.Shared.Animation
             bool isLooped = false) : base(animatedObject, manager, duration, isLooped)
         {
             startPosition = animatedObject.Position;
-            distance = Game1.Deathzone.Bottom - (int)animatedObject.Position.Y + (int)Math.Ceiling((decimal)(animatedObject.Transform.Height / 2d));
+            distance = Game1.Deathzone.Bottom - (int)animatedObject.Position.Y + (int)Math.Ceiling(animatedObject.Transform.Height / 2d);
         }
 
         public override void Initialize()

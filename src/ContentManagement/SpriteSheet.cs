@@ -2,7 +2,6 @@
  * Describes a texture cut into an even grid of frames. It maps a frame index, counted row by row
  * from the top left, to that frame's rectangle within the texture.
  */
-using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -40,7 +39,7 @@ namespace CrashCourse.Shared.ContentManagement
             // With 4 columns and 32×32 frames, index 6 gives x = (6 % 4) × 32 = 64 and y = 1 × 32
             // = 32.
             int x = (index % Columns) * FrameWidth;
-            int y = (int)Math.Floor((decimal)index / Columns) * FrameHeight;
+            int y = index / Columns * FrameHeight;
 
             return new Rectangle(x, y, FrameWidth, FrameHeight);
         }

@@ -91,7 +91,7 @@ namespace CrashCourse.Shared.StateMachine {
                 Vehicle vehicle = new Vehicle(Track.GetTileByIndex(distance * registerCounter), GameObjectManager);
                 Player player = new Player(inputController.ControllerIndex, this, vehicle, PlayerManager, ObjectAnimationManager);
                 
-                GameplayUi playerSymbol = new GameplayUi(PlayerSettings.Settings[inputController.ControllerIndex].UiPosition, player, UiElementManager);
+                new GameplayUi(PlayerSettings.Settings[inputController.ControllerIndex].UiPosition, player, UiElementManager);
                 
                 inputController.RegisterPlayer(player);
                 registerCounter++;

@@ -35,7 +35,7 @@ namespace CrashCourse.Shared.TrackManagement {
         /// (int)(301 x 0.625) = 188, so trackPointRadius is 94.
         /// </summary>
         public static int trackWidth = (int) (Tile.offset * 0.625);
-        public static int trackPointRadius = (int) trackWidth / 2; // assuming the hitboxes are round, meaning they have the same width as height
+        public static int trackPointRadius = trackWidth / 2; // assuming the hitboxes are round, meaning they have the same width as height
         /// <summary>
         /// Stays null on descriptor tiles, which have no hitboxes.
         /// </summary>

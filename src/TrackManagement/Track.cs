@@ -126,7 +126,7 @@ namespace CrashCourse.Shared.TrackManagement {
 
         # region middle point calculations
         private static Vector2 CalculateNewMiddlePosition(Vector2 currentMiddlePosition, int currentLength, Vector2 newTilePosition) {
-            float oldLength = (float)currentLength;
+            float oldLength = currentLength;
             return currentMiddlePosition * (oldLength / (oldLength + 1)) + newTilePosition / (oldLength + 1);
         }
 
@@ -135,7 +135,7 @@ namespace CrashCourse.Shared.TrackManagement {
         /// end at (301,0) gives oldLength 1, so 150.5 x 2 - 301 = (0,0).
         /// </summary>
         private static Vector2 CalculateOldMiddlePosition(Vector2 currentMiddlePosition, int currentLength, Vector2 endTilePosition) {
-            float oldLength = (float)currentLength - 1;
+            float oldLength = currentLength - 1;
             return currentMiddlePosition * ((oldLength + 1) / oldLength) - endTilePosition / oldLength;
         }
         #endregion

@@ -20,8 +20,7 @@ namespace CrashCourse.Shared.Utility
             // does not cause the next entry to be skipped.
             for(int i = register.Count-1; i >= 0; i--)
             {
-                Debounce debounce = register[i];
-                debounce.Update(gameTime);
+                register[i].Update(gameTime);
             }
         }
 

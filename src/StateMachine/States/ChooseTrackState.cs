@@ -180,7 +180,7 @@ namespace CrashCourse.Shared.StateMachine.States
             }
 
             Track track = tracks[currentTrackIndex];
-            Tile current = tracks[currentTrackIndex].Start;
+            Tile current = track.Start;
             do
             {
                 current.Draw(spriteBatch, gameTime);
