@@ -1,6 +1,6 @@
 /*
- * One test for each job in JOBS.md, driven through the game's own screens by the virtual pads and
- * keys.
+ * One test for each thing a player does with the game, driven through its own screens by the
+ * virtual pads and keys.
  */
 using System.Collections.Generic;
 using System.IO;

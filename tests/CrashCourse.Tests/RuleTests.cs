@@ -1,6 +1,6 @@
 /*
- * The rules the jobs rest on, grouped by part: tracks, energy and gadgets, leader and goal,
- * screens and collections, timers and animations, hit boxes and physics, texts.
+ * The rules the screens and races rest on, grouped by part: tracks, energy and gadgets, leader and
+ * goal, screens and collections, timers and animations, hit boxes and physics, texts.
  */
 using System;
 using System.Collections.Generic;
