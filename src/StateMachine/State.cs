@@ -1,6 +1,6 @@
 /*
  * The base of every screen state. Each Update reads pad one into Player1 and lifts IsInputLocked
- * and IsButtonSwitchLocked once pad one is at rest, so that one press acts only once.
+ * and IsButtonSwitchLocked once pad one is at rest and no key is held, so that one press acts only once.
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -35,7 +35,8 @@ namespace CrashCourse.Shared.StateMachine
 
             if (Player1.Buttons == new GamePadButtons() && Player1.DPad == new GamePadDPad()
                 && Player1.ThumbSticks.Left.Length() <= stickThreshold && Player1.ThumbSticks.Right.Length() <= stickThreshold
-                && Player1.Triggers.Left <= stickThreshold && Player1.Triggers.Right <= stickThreshold)
+                && Player1.Triggers.Left <= stickThreshold && Player1.Triggers.Right <= stickThreshold
+                && Keyboard.GetState().GetPressedKeyCount() == 0)
             {
                 IsInputLocked = false;
                 IsButtonSwitchLocked = false;

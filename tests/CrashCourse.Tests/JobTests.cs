@@ -106,7 +106,10 @@ public class JobTests : GameTest
         Assert.Equal("Play", ((Button)Get<MenuState>().MenuUi.ActiveButton).ButtonText);
         Assert.Equal("B - Back\nA - Continue", UiText(Get<TutorialState>(), "proceedHints", "Hints"));
 
-        PressKey(Keys.L);
+        PressKeys(Keys.L);
+        Step(10);
+        PressKeys();
+        Step();
         Assert.Equal("Spielen", ((Button)Get<MenuState>().MenuUi.ActiveButton).ButtonText);
         Assert.Equal("B - Back\nA - Continue", UiText(Get<TutorialState>(), "proceedHints", "Hints"));
     }
