@@ -151,10 +151,10 @@ public abstract class GameTest
         typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { keys.ToList() });
     }
 
-    protected void PressKey(Keys key)
+    protected void PressKey(Keys key, int frames = 1)
     {
         PressKeys(key);
-        Step();
+        Step(frames);
         PressKeys();
         Step();
     }

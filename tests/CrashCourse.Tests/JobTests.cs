@@ -106,10 +106,7 @@ public class JobTests : GameTest
         Assert.Equal("Play", ((Button)Get<MenuState>().MenuUi.ActiveButton).ButtonText);
         Assert.Equal("B - Back\nA - Continue", UiText(Get<TutorialState>(), "proceedHints", "Hints"));
 
-        PressKeys(Keys.L);
-        Step(10);
-        PressKeys();
-        Step();
+        PressKey(Keys.L, 10);
         Assert.Equal("Spielen", ((Button)Get<MenuState>().MenuUi.ActiveButton).ButtonText);
         Assert.Equal("B - Back\nA - Continue", UiText(Get<TutorialState>(), "proceedHints", "Hints"));
     }
